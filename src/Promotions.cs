@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Promotion identifiers; their order gives them the values 0 and 1.
+/// </summary>
+public enum Promotions
+{
+    ALLENOR,DORVIZA_PROFILE
+}
