@@ -354,7 +354,7 @@ public class MenuController : MonoBehaviour
     void MusicButtonColorChange()
     {
         currentMusicStatus = sgm.levelProgressInstance.currentMusicStatus;
-        if (currentMusicStatus == MusicStatus.ON)
+        if (currentMusicStatus == MusicStatus.MUSIC_ON)
         {
             onOffButtons[0].GetComponentInChildren<Text>().color = ONColor;
         }
@@ -367,7 +367,7 @@ public class MenuController : MonoBehaviour
     void HapticButtonColorChange()
     {
         currentHapticStatus = sgm.levelProgressInstance.currentHapticStatus;
-        if (currentHapticStatus == HapticStatus.ON)
+        if (currentHapticStatus == HapticStatus.HAPTIC_ON)
         {
             onOffButtons[1].GetComponentInChildren<Text>().color = ONColor;
         }

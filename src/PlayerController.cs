@@ -706,7 +706,7 @@ public class PlayerController : MonoBehaviour {
 	private void PlayDeathSound ()
 	{
 		var musicStatus = sgm.levelProgressInstance.currentMusicStatus;
-		if (musicStatus == MusicStatus.ACTIVE) {
+		if (musicStatus == MusicStatus.MUSIC_ON) {
 			if (actionSFXs != null) {
 				sounds.PlayOneShot (actionSFXs [actionSFXs.Count - 1], 1f);
 			}
@@ -716,7 +716,7 @@ public class PlayerController : MonoBehaviour {
 	private void NativeCalls ()
 	{
 		var vibrationStatus = sgm.levelProgressInstance.currentHapticStatus;
-		if (vibrationStatus == HapticStatus.ACTIVE) {
+		if (vibrationStatus == HapticStatus.HAPTIC_ON) {
 			Handheld.Vibrate ();
 		}
 	}
@@ -748,7 +748,7 @@ public class PlayerController : MonoBehaviour {
 	private void OnRegularSpring ()
 	{
 		var vibrationStatus = sgm.levelProgressInstance.currentHapticStatus;
-		if (vibrationStatus == HapticStatus.ACTIVE) {
+		if (vibrationStatus == HapticStatus.HAPTIC_ON) {
 			Handheld.Vibrate ();
 		}
 		rigidbody.velocity = Vector3.zero;
@@ -860,7 +860,7 @@ public class PlayerController : MonoBehaviour {
 			if (levelProgress.levelProgressStorage [1].completeAmount >= 100f) {
 				if (levelProgress.levelProgressStorage [2].completeAmount >= 100f) {
 					if (levelProgress.levelProgressStorage [3].completeAmount >= 100f) {
-						gameManager.SubmitAchievements ("ACHIEVEMENT_ID_WORLD_1");
+						gameManager.SubmitAchievements (GPGSIds.achievement_world_1_completed);
 						gameEndPanel.GetComponent <GameEndPanel> ().UpdateWorldCompletionFiller (0f);
 
 						for (int i = 1; i <= 18; i++) {
@@ -869,8 +869,8 @@ public class PlayerController : MonoBehaviour {
 							}
 						}
 
-						if (wholeGameCompleteCount == 24) {
-							gameManager.SubmitAchievements ("ACHIEVEMENT_ID_ALL_LEVELS");
+						if (wholeGameCompleteCount == 18) {
+							gameManager.SubmitAchievements (GPGSIds.achievement_all_world_completed);
 							gameManager.levelProgressInstance.allLevelCompleted = true;
 							gameEndPanel.GetComponent <GameEndPanel> ().UpdateWorldCompletionFiller (0.8f);
 						}
@@ -882,7 +882,7 @@ public class PlayerController : MonoBehaviour {
 			if (levelProgress.levelProgressStorage [4].completeAmount >= 100f) {
 				if (levelProgress.levelProgressStorage [5].completeAmount >= 100f) {
 					if (levelProgress.levelProgressStorage [6].completeAmount >= 100f) {
-						gameManager.SubmitAchievements ("ACHIEVEMENT_ID_WORLD_2");
+						gameManager.SubmitAchievements (GPGSIds.achievement_world_2_completed);
 						gameEndPanel.GetComponent <GameEndPanel> ().UpdateWorldCompletionFiller (0.16f);
 
 						for (int i = 1; i <= 18; i++) {
@@ -891,8 +891,8 @@ public class PlayerController : MonoBehaviour {
 							}
 						}
 
-						if (wholeGameCompleteCount == 24) {
-							gameManager.SubmitAchievements ("ACHIEVEMENT_ID_ALL_LEVELS");
+						if (wholeGameCompleteCount == 18) {
+							gameManager.SubmitAchievements (GPGSIds.achievement_all_world_completed);
 							gameManager.levelProgressInstance.allLevelCompleted = true;
 							gameEndPanel.GetComponent <GameEndPanel> ().UpdateWorldCompletionFiller (0.8f);
 						}
@@ -904,7 +904,7 @@ public class PlayerController : MonoBehaviour {
 			if (levelProgress.levelProgressStorage [7].completeAmount >= 100f) {
 				if (levelProgress.levelProgressStorage [8].completeAmount >= 100f) {
 					if (levelProgress.levelProgressStorage [9].completeAmount >= 100f) {
-						gameManager.SubmitAchievements ("ACHIEVEMENT_ID_WORLD_3");
+						gameManager.SubmitAchievements (GPGSIds.achievement_world_3_completed);
 						gameEndPanel.GetComponent <GameEndPanel> ().UpdateWorldCompletionFiller (0.32f);
 
 						for (int i = 1; i <= 18; i++) {
@@ -913,8 +913,8 @@ public class PlayerController : MonoBehaviour {
 							}
 						}
 
-						if (wholeGameCompleteCount == 24) {
-							gameManager.SubmitAchievements ("ACHIEVEMENT_ID_ALL_LEVELS");
+						if (wholeGameCompleteCount == 18) {
+							gameManager.SubmitAchievements (GPGSIds.achievement_all_world_completed);
 							gameManager.levelProgressInstance.allLevelCompleted = true;
 							gameEndPanel.GetComponent <GameEndPanel> ().UpdateWorldCompletionFiller (0.8f);
 						}
@@ -926,7 +926,7 @@ public class PlayerController : MonoBehaviour {
 			if (levelProgress.levelProgressStorage [10].completeAmount >= 100f) {
 				if (levelProgress.levelProgressStorage [11].completeAmount >= 100f) {
 					if (levelProgress.levelProgressStorage [12].completeAmount >= 100f) {
-						gameManager.SubmitAchievements ("ACHIEVEMENT_ID_WORLD_4");
+						gameManager.SubmitAchievements (GPGSIds.achievement_world_4_completed);
 						gameEndPanel.GetComponent <GameEndPanel> ().UpdateWorldCompletionFiller (0.48f);
 
 						for (int i = 1; i <= 18; i++) {
@@ -935,8 +935,8 @@ public class PlayerController : MonoBehaviour {
 							}
 						}
 
-						if (wholeGameCompleteCount == 24) {
-							gameManager.SubmitAchievements ("ACHIEVEMENT_ID_ALL_LEVELS");
+						if (wholeGameCompleteCount == 18) {
+							gameManager.SubmitAchievements (GPGSIds.achievement_all_world_completed);
 							gameManager.levelProgressInstance.allLevelCompleted = true;
 							gameEndPanel.GetComponent <GameEndPanel> ().UpdateWorldCompletionFiller (0.8f);
 						}
@@ -948,7 +948,7 @@ public class PlayerController : MonoBehaviour {
 			if (levelProgress.levelProgressStorage [13].completeAmount >= 100f) {
 				if (levelProgress.levelProgressStorage [14].completeAmount >= 100f) {
 					if (levelProgress.levelProgressStorage [15].completeAmount >= 100f) {
-						gameManager.SubmitAchievements ("ACHIEVEMENT_ID_WORLD_5");
+						gameManager.SubmitAchievements (GPGSIds.achievement_world_5_completed);
 						gameEndPanel.GetComponent <GameEndPanel> ().UpdateWorldCompletionFiller (0.64f);
 
 						for (int i = 1; i <= 18; i++) {
@@ -957,8 +957,8 @@ public class PlayerController : MonoBehaviour {
 							}
 						}
 
-						if (wholeGameCompleteCount == 24) {
-							gameManager.SubmitAchievements ("ACHIEVEMENT_ID_ALL_LEVELS");
+						if (wholeGameCompleteCount == 18) {
+							gameManager.SubmitAchievements (GPGSIds.achievement_all_world_completed);
 							gameManager.levelProgressInstance.allLevelCompleted = true;
 							gameEndPanel.GetComponent <GameEndPanel> ().UpdateWorldCompletionFiller (0.8f);
 						}
@@ -970,7 +970,7 @@ public class PlayerController : MonoBehaviour {
 			if (levelProgress.levelProgressStorage [16].completeAmount >= 100f) {
 				if (levelProgress.levelProgressStorage [17].completeAmount >= 100f) {
 					if (levelProgress.levelProgressStorage [18].completeAmount >= 100f) {
-						gameManager.SubmitAchievements ("ACHIEVEMENT_ID_WORLD_6");
+						gameManager.SubmitAchievements (GPGSIds.achievement_world_6_completed);
 						gameEndPanel.GetComponent <GameEndPanel> ().UpdateWorldCompletionFiller (0.8f);
 
 						for (int i = 1; i <= 18; i++) {
@@ -979,8 +979,8 @@ public class PlayerController : MonoBehaviour {
 							}
 						}
 
-						if (wholeGameCompleteCount == 24) {
-							gameManager.SubmitAchievements ("ACHIEVEMENT_ID_ALL_LEVELS");
+						if (wholeGameCompleteCount == 18) {
+							gameManager.SubmitAchievements (GPGSIds.achievement_all_world_completed);
 							gameManager.levelProgressInstance.allLevelCompleted = true;
 							gameEndPanel.GetComponent <GameEndPanel> ().UpdateWorldCompletionFiller (0.8f);
 						}

@@ -5,5 +5,6 @@ using UnityEngine;
 /// </summary>
 public enum Promotions
 {
-    ALLENOR,DORVIZA_PROFILE
+    ALLENOR,DORVIZA_PROFILE,
+    DEFAULTLISTING = ALLENOR, MUKTICAMP = ALLENOR, MUKTICAMP_MARK10 = ALLENOR
 }

@@ -56,7 +56,7 @@ public class ScoreController : MonoBehaviour {
 
 			// Google play services
 			if (Social.localUser.authenticated) {
-				Social.ReportScore (score, "YOUR_LEADERBOARD_ID", success => {
+				Social.ReportScore (score, GPGSIds.leaderboard_highest_score, success => {
 					// Handle success or failure
 					if(!success) {
 						// This will prompt the user for the account to use.

@@ -280,7 +280,7 @@ public class SingletonGameManager : MonoBehaviour {
             case SystemLanguage.Finnish:
                 return Languages.FINNISH;
             case SystemLanguage.Danish:
-                return Languages.FRENCH;
+                return Languages.DANISH;
             case SystemLanguage.Dutch:
                 return Languages.DUTCH;
             case SystemLanguage.Greek:
