@@ -484,7 +484,7 @@ public class MenuController : MonoBehaviour
                 if (currentSwipe.x < -swipeRateFactorX
                     && currentSwipe.y > -swipeRateFactorY && currentSwipe.y < swipeRateFactorY)
                 {
-                    if (mainCamera.transform.position.x != worldObjectsInMenu[5].transform.position.x)
+                    if (currentWorld < worldObjectsInMenu.Count - 1)
                     {
                         nextWorldDelta = 1;
                         currentWorld += nextWorldDelta;
@@ -493,7 +493,7 @@ public class MenuController : MonoBehaviour
                 if (currentSwipe.x > swipeRateFactorX
                     && currentSwipe.y > -swipeRateFactorY && currentSwipe.y < swipeRateFactorY)
                 {
-                    if (mainCamera.transform.position.x != worldObjectsInMenu[0].transform.position.x)
+                    if (currentWorld > 0)
                     {
                         nextWorldDelta = -1;
                         currentWorld += nextWorldDelta;

@@ -14,9 +14,6 @@ namespace Play
     {
         public const float FrameTime = 1f / 60f;
 
-        private static bool mouseHeld;
-        private static Vector3 mousePosition;
-
         public static void Run(string line)
         {
             Console.WriteLine("> " + line);
@@ -25,10 +22,9 @@ namespace Play
             string rest = words.Length > 1 ? words[1].Trim() : "";
             Vector3 center = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
 
-            if (mouseHeld && verb != "drag")
+            if (Input.GetMouseButton(0) && verb != "drag")
             {
-                mouseHeld = false;
-                EngineHost.Mouse(0, mousePosition, false, false, true);
+                EngineHost.Mouse(0, Input.mousePosition, false, false, true);
             }
 
             switch (verb)
@@ -48,9 +44,7 @@ namespace Play
                     EngineHost.Mouse(0, new Vector3(Screen.width * (1f - from), center.y, 0), false, false, true);
                     break;
                 case "drag" when float.TryParse(rest, NumberStyles.Float, CultureInfo.InvariantCulture, out float x):
-                    mousePosition = new Vector3(x, center.y, 0);
-                    EngineHost.Mouse(0, mousePosition, !mouseHeld, true, false);
-                    mouseHeld = true;
+                    EngineHost.Mouse(0, new Vector3(x, center.y, 0), !Input.GetMouseButton(0), true, false);
                     break;
                 case "rightclick":
                     EngineHost.Mouse(1, center, true, false, false);

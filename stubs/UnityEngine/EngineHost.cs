@@ -49,6 +49,7 @@ namespace UnityEngine
             QuitRequested = false;
             Time.Reset();
             Input.EndFrame();
+            Array.Clear(Input.held, 0, 3);
         }
 
         public static void RegisterScene(int buildIndex, string name, Action build)
