@@ -15,7 +15,7 @@ public class CameraController : MonoBehaviour
     public CameraStates currentCameraState = CameraStates.MOVING_ON_GAME;
 
     [SerializeField] private float shakeAmplitude = 0.3f;
-    [SerializeField] private float shakeFrequency = 0.5f;
+    [SerializeField] private float shakeFrequency = 0.2f;
 
     private Transform player;
     private float offsetX;
@@ -40,7 +40,7 @@ public class CameraController : MonoBehaviour
         Vector3 shake = Vector3.zero;
         if (isShaking)
         {
-            shake = NoiseGen.Shake2D(shakeAmplitude, shakeFrequency, 3, 0.5f, 2f, 0.5f, 2, Time.time);
+            shake = NoiseGen.Shake2D(shakeAmplitude, shakeFrequency, 2, 0.5f, 2f, 0.5f, 2, Time.time);
         }
         transform.position = restPosition + shake;
     }

@@ -73,13 +73,13 @@ namespace Tests
         /// <summary>
         /// Starts over a save with every level unlocked and opens the level from the menu.
         /// </summary>
-        public void OpenLevel(int level, LevelProgress progress = null)
+        public string OpenLevel(int level, LevelProgress progress = null)
         {
             progress = progress ?? NewProgress(18);
             progress.lastLevelPlayed = level;
             WriteSave(progress);
             Restart();
-            Run("wait 5", "click Level " + level, "wait 0.1");
+            return Run("wait 5", "click Level " + level, "wait 0.1");
         }
 
         public static LevelProgress NewProgress(int unlocked = 3)
