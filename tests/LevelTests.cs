@@ -138,7 +138,7 @@ namespace Tests
                 game.Run("wait 2.5");
                 Assert.True(kind == "vertical" ? enemy.position.y < 3 : enemy.position.x < 44);
 
-                game.Run("hit ground", "click Play", "hit enemy-death");
+                game.Run("hit ground", "click Play", "enter Star Trigger", "hit enemy-death");
                 Assert.Equal(5f / 1.5f * 0.02f, Body.velocity.y, 3);
                 Assert.False(Game.Shown("flame"));
                 float y = enemy.position.y;
@@ -147,7 +147,7 @@ namespace Tests
                 game.Run("wait 1.1");
                 Assert.False(Game.Shown("Enemy"));
                 game.Run("enter Finish", "wait 0.1");
-                Assert.True(Game.Shown("Star 2") && !Game.Shown("Star 3"));
+                Assert.True(Game.Shown("Star 3"));
             }
         }
 
@@ -301,7 +301,7 @@ namespace Tests
                 Assert.InRange(Game.Find("Blade 1").transform.eulerAngles.z, 300f, 340f);
 
                 game.OpenLevel(4);
-                Color[] seen = Enumerable.Range(0, 40).Select(i => { game.Run("wait 0.25"); return Camera.main.backgroundColor; }).Distinct().ToArray();
+                Color[] seen = Enumerable.Range(0, 600).Select(i => { game.Run("wait 0.02"); return Camera.main.backgroundColor; }).Distinct().ToArray();
                 Assert.Equal(2, seen.Length);
 
                 game.OpenLevel(16);

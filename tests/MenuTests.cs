@@ -55,6 +55,21 @@ namespace Tests
         }
 
         [Fact]
+        public void TheCameraOpensOnTheWorldOfTheFirstAndLastLevelOfEachWorld()
+        {
+            using (var game = new Game())
+            {
+                MenuController menu = Object.FindObjectOfType<MenuController>();
+                foreach (int level in Enumerable.Range(1, 18).Where(l => l % 3 != 2))
+                {
+                    menu.ManualCameraPositionChange(level);
+                    Assert.Equal(((level - 1) / 3) * Spacing, Game.Position("Main Camera").x);
+                    Assert.Equal((level - 1) / 3, menu.currentWorld);
+                }
+            }
+        }
+
+        [Fact]
         public void FillersShowTheCompletionInSteps()
         {
             using (var game = new Game())
