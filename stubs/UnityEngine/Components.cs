@@ -111,8 +111,6 @@ namespace UnityEngine
         {
             bools[name] = value;
         }
-
-        public bool GetBool(string name) => bools.TryGetValue(name, out bool value) && value;
     }
 
     public sealed class AudioClip : Object
@@ -127,7 +125,6 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1f;
         public bool mute;
-        public bool loop;
 
         public bool isPlaying { get; private set; }
 

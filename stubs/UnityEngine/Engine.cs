@@ -40,11 +40,7 @@ namespace UnityEngine
 
     public enum TouchPhase
     {
-        Began,
-        Moved,
-        Stationary,
-        Ended,
-        Canceled
+        Began
     }
 
     public struct Touch
@@ -55,7 +51,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
         Escape = 27
     }
 
@@ -102,7 +97,6 @@ namespace UnityEngine
     {
         OSXPlayer = 1,
         IPhonePlayer = 8,
-        Android = 11,
         LinuxPlayer = 13
     }
 

@@ -13,10 +13,8 @@ namespace UnityEngine
             this.y = y;
         }
 
-        public static Vector2 zero => new Vector2(0, 0);
         public static Vector2 up => new Vector2(0, 1);
         public static Vector2 down => new Vector2(0, -1);
-        public static Vector2 right => new Vector2(1, 0);
 
         public float magnitude => (float)System.Math.Sqrt(x * x + y * y);
 
@@ -66,7 +64,6 @@ namespace UnityEngine
         public static Vector3 one => new Vector3(1, 1, 1);
         public static Vector3 forward => new Vector3(0, 0, 1);
         public static Vector3 right => new Vector3(1, 0, 0);
-        public static Vector3 up => new Vector3(0, 1, 0);
 
         public float magnitude => (float)System.Math.Sqrt(x * x + y * y + z * z);
 
@@ -119,8 +116,6 @@ namespace UnityEngine
         public Vector3 eulerAngles;
 
         public static Quaternion identity => new Quaternion();
-
-        public static Quaternion Euler(Vector3 euler) => new Quaternion { eulerAngles = euler };
     }
 
     public struct Color
