@@ -62,7 +62,12 @@ namespace Play
                     Contact(rest, "OnTriggerEnter2D");
                     break;
                 case "event":
-                    if (!EngineHost.Objects.ToList().Select(go => EngineHost.SendMessage(go, rest, null)).ToList().Contains(true))
+                    bool handled = false;
+                    foreach (GameObject go in EngineHost.Objects)
+                    {
+                        handled |= EngineHost.SendMessage(go, rest, null);
+                    }
+                    if (!handled)
                     {
                         Console.WriteLine("no active object handles " + rest);
                     }
