@@ -92,7 +92,7 @@ namespace Tests
             return progress;
         }
 
-        public static GameObject Find(string name) => EngineHost.Objects.FirstOrDefault(go => go.name == name);
+        public static GameObject Find(string name) => GameObject.Find(name);
 
         public static bool Shown(string name) => Find(name) != null;
 

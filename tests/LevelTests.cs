@@ -10,10 +10,9 @@ namespace Tests
     {
         private static Rigidbody2D Body => Game.Get<Rigidbody2D>("Player");
 
-        private static float Fall()
+        private static void Fall()
         {
             Body.velocity = new Vector2(Body.velocity.x, -1);
-            return -1;
         }
 
         [Fact]

@@ -140,7 +140,7 @@ namespace UnityEngine
             {
                 fixedTime -= FixedStep;
                 Broadcast("FixedUpdate");
-                foreach (Rigidbody2D body in ActiveObjects().SelectMany(go => go.components).OfType<Rigidbody2D>().ToList())
+                foreach (Rigidbody2D body in Object.FindObjectsOfType<Rigidbody2D>())
                 {
                     body.transform.position = body.transform.position + (Vector3)(body.velocity * FixedStep);
                 }
@@ -211,20 +211,17 @@ namespace UnityEngine
 
         internal static void Wake(Component component)
         {
-            if (component is Behaviour behaviour)
+            if (component is Behaviour behaviour && !behaviour.awoken)
             {
-                if (!behaviour.awoken)
+                behaviour.awoken = true;
+                if (behaviour is MonoBehaviour script)
                 {
-                    behaviour.awoken = true;
-                    if (behaviour is MonoBehaviour script)
-                    {
-                        Send(script, "Awake");
-                    }
+                    Send(script, "Awake");
                 }
-                if (behaviour is MonoBehaviour awake && awake.enabled && awake.gameObject.activeInHierarchy && !awake.destroyed)
-                {
-                    SetLive(awake, true);
-                }
+            }
+            if (component is MonoBehaviour awake && awake.enabled && awake.gameObject.activeInHierarchy && !awake.destroyed)
+            {
+                SetLive(awake, true);
             }
         }
 
@@ -307,7 +304,7 @@ namespace UnityEngine
 
         internal static void Broadcast(string message)
         {
-            foreach (MonoBehaviour script in ActiveObjects().SelectMany(go => go.components).OfType<MonoBehaviour>().ToList())
+            foreach (MonoBehaviour script in Object.FindObjectsOfType<MonoBehaviour>())
             {
                 if (script.live && script.started && !script.destroyed)
                 {
@@ -389,7 +386,7 @@ namespace UnityEngine
 
         private static void RunStarts()
         {
-            foreach (MonoBehaviour script in ActiveObjects().SelectMany(go => go.components).OfType<MonoBehaviour>().ToList())
+            foreach (MonoBehaviour script in Object.FindObjectsOfType<MonoBehaviour>())
             {
                 if (script.live && !script.started && !script.destroyed)
                 {
