@@ -6,6 +6,7 @@ public class MenuCameraController : MonoBehaviour
 	private GameObject mainCamera;
 	private Camera cameraObject;
 	[SerializeField] private bool isClicked;
+	private float clickedCameraX;
 
 	[SerializeField] private List<GameObject> worldHolders = new List<GameObject>();
 
@@ -25,6 +26,7 @@ public class MenuCameraController : MonoBehaviour
 	 	if(Input.GetMouseButtonDown(0))
 		{
 			isClicked = true;
+			clickedCameraX = mainCamera.transform.position.x;
 		}
 		else if(Input.GetMouseButtonUp(0))
 		{
@@ -36,7 +38,7 @@ public class MenuCameraController : MonoBehaviour
 	{
 		if(isClicked)
 		{
-			mainCamera.transform.position = new Vector3(mainCamera.GetComponent<Camera>().ScreenToWorldPoint(Input.mousePosition).x, 
+			mainCamera.transform.position = new Vector3(clickedCameraX + mainCamera.GetComponent<Camera>().ScreenToWorldPoint(Input.mousePosition).x - mainCamera.transform.position.x, 
 			mainCamera.transform.position.y,
 			mainCamera.transform.position.z);
 		}

@@ -65,11 +65,11 @@ public class MoveableControlller : MonoBehaviour
     {
         if (isRotatingObject && !positiveDirection)
         {
-            moveable.transform.Rotate(Vector3.forward * rotatingSpeed);
+            moveable.transform.Rotate(Vector3.forward * rotatingSpeed * Time.deltaTime);
         }
         else if (isRotatingObject && positiveDirection)
         {
-            moveable.transform.Rotate(-Vector3.forward * rotatingSpeed);
+            moveable.transform.Rotate(-Vector3.forward * rotatingSpeed * Time.deltaTime);
         }
     }
 
@@ -119,7 +119,7 @@ public class MoveableControlller : MonoBehaviour
                                                                     new Vector3(point2.position.x, 
                                                                                 moveable.transform.position.y, 
                                                                                 moveable.transform.position.z), 
-                                                                    speed);
+                                                                    speed * Time.deltaTime);
             }
             else if (!positiveDirection && moveable.transform.position.x <= point2.position.x)
             {
@@ -127,7 +127,7 @@ public class MoveableControlller : MonoBehaviour
                                                                     new Vector3(point1.position.x,
                                                                     moveable.transform.position.y,
                                                                     moveable.transform.position.z),
-                                                                    speed);
+                                                                    speed * Time.deltaTime);
             }
         }
         else if (currentDirection == Directions.VERTICLE)
@@ -138,7 +138,7 @@ public class MoveableControlller : MonoBehaviour
                                                                     new Vector3(moveable.transform.position.x,
                                                                     point2.position.y,
                                                                     moveable.transform.position.z),
-                                                                    speed);
+                                                                    speed * Time.deltaTime);
             }
             else if (!positiveDirection && moveable.transform.position.y <= point2.position.y)
             {
@@ -146,7 +146,7 @@ public class MoveableControlller : MonoBehaviour
                                                                     new Vector3(moveable.transform.position.x,
                                                                     point1.position.y,
                                                                     moveable.transform.position.z),
-                                                                    speed);
+                                                                    speed * Time.deltaTime);
             }
         }
     }

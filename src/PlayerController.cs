@@ -1108,8 +1108,8 @@ public class PlayerController : MonoBehaviour {
 
 		try {
 			AchievementUnlockChecker ();
-		} catch {
-			Debug.Log ("Achievement Unlocker Issue : Sharing Violation Maybe");
+		} catch (System.Exception e) {
+			Debug.Log ("Achievement Unlocker Issue : " + e.Message);
 		}
 			
 		yield return new WaitForEndOfFrame ();

@@ -337,14 +337,12 @@ public class SingletonGameManager : MonoBehaviour {
     public virtual void SaveGameData( int sceneKey, LevelProgress.LevelProperties properties ) {
         
 
-        FileStream file = File.Open( DataPath(), FileMode.Open );
-
         BinaryFormatter bFormatter = new BinaryFormatter();
 
-        StartCoroutine(FrameOptimization(sceneKey, properties, file, bFormatter));
+        StartCoroutine(FrameOptimization(sceneKey, properties, bFormatter));
     }
 
-    IEnumerator FrameOptimization( int sceneKey, LevelProgress.LevelProperties properties, FileStream file, BinaryFormatter bFormatter )
+    IEnumerator FrameOptimization( int sceneKey, LevelProgress.LevelProperties properties, BinaryFormatter bFormatter )
     {
         yield return new WaitForEndOfFrame();
         
@@ -361,10 +359,11 @@ public class SingletonGameManager : MonoBehaviour {
 
         yield return new WaitForEndOfFrame();
 
+        FileStream file = File.Open( DataPath(), FileMode.Open );
         bFormatter.Serialize( file, levelProgressInstance );
+        file.Close();
             
         yield return new WaitForEndOfFrame();
-        file.Close();
     }
 
 

@@ -33,7 +33,7 @@ public class StarRatingController : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        if (collision.gameObject.tag == "Player" && collision.GetType() == typeof(CircleCollider2D))
+        if (collision.gameObject.tag == "Player" && collision.GetType() == typeof(CircleCollider2D) && !wentThrough)
         {
             wentThrough = true;
             totalStars++;

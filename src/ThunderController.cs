@@ -14,8 +14,8 @@ public class ThunderController : MonoBehaviour
     /// required.
     /// </summary>
     public List<Color> environmentColor = new List<Color>();
-    // Start is called before the first frame update
-    void Start()
+    // OnEnable starts the thunder again whenever the object is activated
+    void OnEnable()
     {
         StartCoroutine(ThunderOccure());
     }

@@ -134,6 +134,12 @@ namespace Tests
                 Assert.True(kind == "vertical" ? enemy.position.y > 0 : enemy.position.x > 40);
                 Assert.True(kind != "rotating" || enemy.eulerAngles.z != 0);
                 Assert.True(kind != "squish" || Game.Find("Enemy").transform.localScale.y != 1);
+                float start = kind == "vertical" ? enemy.position.y : enemy.position.x;
+                for (int frame = 0; frame < 6; frame++)
+                {
+                    EngineHost.Frame(0.05f);
+                }
+                Assert.Equal(start + 0.9f, kind == "vertical" ? enemy.position.y : enemy.position.x, 3);
                 game.Run("wait 2.5");
                 Assert.True(kind == "vertical" ? enemy.position.y < 3 : enemy.position.x < 44);
 

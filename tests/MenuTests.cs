@@ -224,8 +224,11 @@ namespace Tests
                 Assert.False(Game.Shown("Swipe Hint"));
                 game.Run("wait 1.1");
                 Assert.True(Game.Shown("Swipe Hint"));
+                float held = Object.FindObjectOfType<Camera>().orthographicSize * 1080f / 1920f;
                 game.Run("drag 1080");
-                Assert.Equal(Object.FindObjectOfType<Camera>().orthographicSize * 1080f / 1920f, Game.Position("Main Camera").x, 3);
+                Assert.Equal(held, Game.Position("Main Camera").x, 3);
+                game.Run("drag 1080", "drag 1080");
+                Assert.Equal(held, Game.Position("Main Camera").x, 3);
                 Assert.False(Game.Shown("Swipe Hint"));
             }
         }
