@@ -38,7 +38,7 @@ public class MenuCameraController : MonoBehaviour
 	{
 		if(isClicked)
 		{
-			mainCamera.transform.position = new Vector3(clickedCameraX + mainCamera.GetComponent<Camera>().ScreenToWorldPoint(Input.mousePosition).x - mainCamera.transform.position.x, 
+			mainCamera.transform.position = new Vector3(clickedCameraX + cameraObject.ScreenToWorldPoint(Input.mousePosition).x - mainCamera.transform.position.x, 
 			mainCamera.transform.position.y,
 			mainCamera.transform.position.z);
 		}

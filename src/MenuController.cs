@@ -86,14 +86,12 @@ public class MenuController : MonoBehaviour
 
     void Start()
     {
-        SingletonGameManager sgmInstance = sgm.GetComponent<SingletonGameManager>();
-
         GetFillAmountFromSingletonManager();
 
-        ManualCameraPositionChange(sgmInstance.levelProgressInstance.lastLevelPlayed);
+        ManualCameraPositionChange(sgm.levelProgressInstance.lastLevelPlayed);
 
-        currentMusicStatus = sgmInstance.levelProgressInstance.currentMusicStatus;
-        currentHapticStatus = sgmInstance.levelProgressInstance.currentHapticStatus;
+        currentMusicStatus = sgm.levelProgressInstance.currentMusicStatus;
+        currentHapticStatus = sgm.levelProgressInstance.currentHapticStatus;
 
         OnOffButtonsDelegates();
         LanguageButtonDelegates();
@@ -106,20 +104,20 @@ public class MenuController : MonoBehaviour
 
         FillLevelCompletion();
 
-        sgmInstance.StartStoryEndGameCentreLogin();
+        sgm.StartStoryEndGameCentreLogin();
 
-        if (sgmInstance.currentPromotion == Promotions.MUKTICAMP_MARK10)
+        if (sgm.currentPromotion == Promotions.MUKTICAMP_MARK10)
         {
             mukticampPromotion.SetActive(true);
             dorvizaPromotion.SetActive(false);
         }
-        else if (sgmInstance.currentPromotion == Promotions.DORVIZA_PROFILE)
+        else if (sgm.currentPromotion == Promotions.DORVIZA_PROFILE)
         {
             mukticampPromotion.SetActive(false);
             dorvizaPromotion.SetActive(true);
         }
 
-        sgmInstance.SwitchPromotion();
+        sgm.SwitchPromotion();
 
         EnableSwipeIndicator();
     }
@@ -160,7 +158,7 @@ public class MenuController : MonoBehaviour
     private void GetFillAmountFromSingletonManager()
     {
         levelCompletionAmount.Clear();
-        foreach (var item in sgm.GetComponent<SingletonGameManager>().levelProgressInstance.levelProgressStorage.Values)
+        foreach (var item in sgm.levelProgressInstance.levelProgressStorage.Values)
         {
             levelCompletionAmount.Add(item.completeAmount);
         }
@@ -338,13 +336,13 @@ public class MenuController : MonoBehaviour
 
     void ChangeHapticStatus()
     {
-        sgm.GetComponent<SingletonGameManager>().ChangeHapticStatus();
+        sgm.ChangeHapticStatus();
         HapticButtonColorChange();
     }
 
     void ChangeMusicStatus()
     {
-        sgm.GetComponent<SingletonGameManager>().ChangeMusicStatus();
+        sgm.ChangeMusicStatus();
 
         FindObjectOfType<AudioController>().ChangeAudio();
 
@@ -425,13 +423,13 @@ public class MenuController : MonoBehaviour
 
     void ChangeLangugage(Languages lang)
     {
-        sgm.GetComponent<SingletonGameManager>().ChangeLanguage(lang);
+        sgm.ChangeLanguage(lang);
         ChangeLanguageButtonColors();
     }
 
     void ChangeLanguageButtonColors()
     {
-        Languages currentLang = sgm.GetComponent<SingletonGameManager>().levelProgressInstance.currentLanguage;
+        Languages currentLang = sgm.levelProgressInstance.currentLanguage;
 
         for (int i = 0; i < languageButtons.Count; i++)
         {

@@ -173,7 +173,7 @@ public class MoveableControlller : MonoBehaviour
         DisableAllColliders();
         DisableFlame();
         currentDirection = Directions.DEATH;
-        FindObjectOfType<StarRatingController>().GetComponent<StarRatingController>().EnemyKilled();
+        FindObjectOfType<StarRatingController>().EnemyKilled();
         Destroy(gameObject, 1.5f);
     }
 

@@ -516,7 +516,7 @@ public class PlayerController : MonoBehaviour {
 	{
 		if (zigzagSpriteHolder == null) {
 			zigzagSpriteHolder = Instantiate (Resources.Load<GameObject> ("zigzag"));
-			zigzagSpriteHolder.gameObject.transform.SetParent (this.gameObject.transform);
+			zigzagSpriteHolder.transform.SetParent (transform);
 			zigzagSpriteHolder.transform.position = new Vector3 (transform.position.x + 0.1f, transform.position.y + 0.7f, transform.position.z);
 
 			zigzagSpriteHolder.transform.localScale = Vector3.one * powerupImageScale;
@@ -554,7 +554,7 @@ public class PlayerController : MonoBehaviour {
 	{
 		if (infiniteJumpSpriteHolder == null) {
 			infiniteJumpSpriteHolder = Instantiate (Resources.Load<GameObject> ("infinite"));
-			infiniteJumpSpriteHolder.gameObject.transform.SetParent (this.gameObject.transform);
+			infiniteJumpSpriteHolder.transform.SetParent (transform);
 			infiniteJumpSpriteHolder.transform.position = new Vector3 (transform.position.x + 0.1f, transform.position.y + 0.7f, transform.position.z);
 			infiniteJumpSpriteHolder.transform.localScale = Vector3.one * 0.025f;
 
@@ -645,7 +645,7 @@ public class PlayerController : MonoBehaviour {
 		}
 
 
-		sgm = FindObjectOfType<SingletonGameManager> ().GetComponent<SingletonGameManager> ();
+		sgm = FindObjectOfType<SingletonGameManager> ();
 
 		musicStatus = sgm.levelProgressInstance.currentMusicStatus;
 
@@ -669,7 +669,7 @@ public class PlayerController : MonoBehaviour {
 			DisableParallexAfterDeath ();
 
 			PlayDeathSound ();
-			StartCoroutine (FindObjectOfType<AudioController> ().GetComponent <AudioController> ().FadeAudio ());
+			StartCoroutine (FindObjectOfType<AudioController> ().FadeAudio ());
 
 			StartCoroutine (DeathSlowMoEffect (0.2f, 0.25f));
 
@@ -692,7 +692,7 @@ public class PlayerController : MonoBehaviour {
 			DisableParallexAfterDeath ();
 
 			PlayDeathSound ();
-			StartCoroutine (FindObjectOfType<AudioController> ().GetComponent <AudioController> ().FadeAudio ());
+			StartCoroutine (FindObjectOfType<AudioController> ().FadeAudio ());
 
 			StartCoroutine (DeathSlowMoEffect (0.2f, 0.25f));
 
@@ -861,7 +861,7 @@ public class PlayerController : MonoBehaviour {
 				if (levelProgress.levelProgressStorage [2].completeAmount >= 100f) {
 					if (levelProgress.levelProgressStorage [3].completeAmount >= 100f) {
 						gameManager.SubmitAchievements (GPGSIds.achievement_world_1_completed);
-						gameEndPanel.GetComponent <GameEndPanel> ().UpdateWorldCompletionFiller (0f);
+						gameEndPanel.UpdateWorldCompletionFiller (0f);
 
 						for (int i = 1; i <= 18; i++) {
 							if (levelProgress.levelProgressStorage [i].completeAmount >= 100f) {
@@ -872,7 +872,7 @@ public class PlayerController : MonoBehaviour {
 						if (wholeGameCompleteCount == 18) {
 							gameManager.SubmitAchievements (GPGSIds.achievement_all_world_completed);
 							gameManager.levelProgressInstance.allLevelCompleted = true;
-							gameEndPanel.GetComponent <GameEndPanel> ().UpdateWorldCompletionFiller (0.8f);
+							gameEndPanel.UpdateWorldCompletionFiller (0.8f);
 						}
 
 					}
@@ -883,7 +883,7 @@ public class PlayerController : MonoBehaviour {
 				if (levelProgress.levelProgressStorage [5].completeAmount >= 100f) {
 					if (levelProgress.levelProgressStorage [6].completeAmount >= 100f) {
 						gameManager.SubmitAchievements (GPGSIds.achievement_world_2_completed);
-						gameEndPanel.GetComponent <GameEndPanel> ().UpdateWorldCompletionFiller (0.16f);
+						gameEndPanel.UpdateWorldCompletionFiller (0.16f);
 
 						for (int i = 1; i <= 18; i++) {
 							if (levelProgress.levelProgressStorage [i].completeAmount >= 100f) {
@@ -894,7 +894,7 @@ public class PlayerController : MonoBehaviour {
 						if (wholeGameCompleteCount == 18) {
 							gameManager.SubmitAchievements (GPGSIds.achievement_all_world_completed);
 							gameManager.levelProgressInstance.allLevelCompleted = true;
-							gameEndPanel.GetComponent <GameEndPanel> ().UpdateWorldCompletionFiller (0.8f);
+							gameEndPanel.UpdateWorldCompletionFiller (0.8f);
 						}
 
 					}
@@ -905,7 +905,7 @@ public class PlayerController : MonoBehaviour {
 				if (levelProgress.levelProgressStorage [8].completeAmount >= 100f) {
 					if (levelProgress.levelProgressStorage [9].completeAmount >= 100f) {
 						gameManager.SubmitAchievements (GPGSIds.achievement_world_3_completed);
-						gameEndPanel.GetComponent <GameEndPanel> ().UpdateWorldCompletionFiller (0.32f);
+						gameEndPanel.UpdateWorldCompletionFiller (0.32f);
 
 						for (int i = 1; i <= 18; i++) {
 							if (levelProgress.levelProgressStorage [i].completeAmount >= 100f) {
@@ -916,7 +916,7 @@ public class PlayerController : MonoBehaviour {
 						if (wholeGameCompleteCount == 18) {
 							gameManager.SubmitAchievements (GPGSIds.achievement_all_world_completed);
 							gameManager.levelProgressInstance.allLevelCompleted = true;
-							gameEndPanel.GetComponent <GameEndPanel> ().UpdateWorldCompletionFiller (0.8f);
+							gameEndPanel.UpdateWorldCompletionFiller (0.8f);
 						}
 
 					}
@@ -927,7 +927,7 @@ public class PlayerController : MonoBehaviour {
 				if (levelProgress.levelProgressStorage [11].completeAmount >= 100f) {
 					if (levelProgress.levelProgressStorage [12].completeAmount >= 100f) {
 						gameManager.SubmitAchievements (GPGSIds.achievement_world_4_completed);
-						gameEndPanel.GetComponent <GameEndPanel> ().UpdateWorldCompletionFiller (0.48f);
+						gameEndPanel.UpdateWorldCompletionFiller (0.48f);
 
 						for (int i = 1; i <= 18; i++) {
 							if (levelProgress.levelProgressStorage [i].completeAmount >= 100f) {
@@ -938,7 +938,7 @@ public class PlayerController : MonoBehaviour {
 						if (wholeGameCompleteCount == 18) {
 							gameManager.SubmitAchievements (GPGSIds.achievement_all_world_completed);
 							gameManager.levelProgressInstance.allLevelCompleted = true;
-							gameEndPanel.GetComponent <GameEndPanel> ().UpdateWorldCompletionFiller (0.8f);
+							gameEndPanel.UpdateWorldCompletionFiller (0.8f);
 						}
 
 					}
@@ -949,7 +949,7 @@ public class PlayerController : MonoBehaviour {
 				if (levelProgress.levelProgressStorage [14].completeAmount >= 100f) {
 					if (levelProgress.levelProgressStorage [15].completeAmount >= 100f) {
 						gameManager.SubmitAchievements (GPGSIds.achievement_world_5_completed);
-						gameEndPanel.GetComponent <GameEndPanel> ().UpdateWorldCompletionFiller (0.64f);
+						gameEndPanel.UpdateWorldCompletionFiller (0.64f);
 
 						for (int i = 1; i <= 18; i++) {
 							if (levelProgress.levelProgressStorage [i].completeAmount >= 100f) {
@@ -960,7 +960,7 @@ public class PlayerController : MonoBehaviour {
 						if (wholeGameCompleteCount == 18) {
 							gameManager.SubmitAchievements (GPGSIds.achievement_all_world_completed);
 							gameManager.levelProgressInstance.allLevelCompleted = true;
-							gameEndPanel.GetComponent <GameEndPanel> ().UpdateWorldCompletionFiller (0.8f);
+							gameEndPanel.UpdateWorldCompletionFiller (0.8f);
 						}
 
 					}
@@ -971,7 +971,7 @@ public class PlayerController : MonoBehaviour {
 				if (levelProgress.levelProgressStorage [17].completeAmount >= 100f) {
 					if (levelProgress.levelProgressStorage [18].completeAmount >= 100f) {
 						gameManager.SubmitAchievements (GPGSIds.achievement_world_6_completed);
-						gameEndPanel.GetComponent <GameEndPanel> ().UpdateWorldCompletionFiller (0.8f);
+						gameEndPanel.UpdateWorldCompletionFiller (0.8f);
 
 						for (int i = 1; i <= 18; i++) {
 							if (levelProgress.levelProgressStorage [i].completeAmount >= 100f) {
@@ -982,7 +982,7 @@ public class PlayerController : MonoBehaviour {
 						if (wholeGameCompleteCount == 18) {
 							gameManager.SubmitAchievements (GPGSIds.achievement_all_world_completed);
 							gameManager.levelProgressInstance.allLevelCompleted = true;
-							gameEndPanel.GetComponent <GameEndPanel> ().UpdateWorldCompletionFiller (0.8f);
+							gameEndPanel.UpdateWorldCompletionFiller (0.8f);
 						}
 
 					}
@@ -993,9 +993,8 @@ public class PlayerController : MonoBehaviour {
 
 	private IEnumerator AnimatePowerUps (SpriteRenderer sprite)
 	{
-		var sR = sprite;
-		sR.gameObject.transform.localScale = Vector3.one * powerupImageScale;
-		sR.color = new Vector4 (1, 1, 1, 1);
+		sprite.gameObject.transform.localScale = Vector3.one * powerupImageScale;
+		sprite.color = new Vector4 (1, 1, 1, 1);
 
 
 		yield return new WaitForSeconds (0.25f);
@@ -1003,16 +1002,16 @@ public class PlayerController : MonoBehaviour {
 
 		if (doBlink) {
 			if (currentState == PlayerStates.PLAYER_AS_ZIGZAG || currentState == PlayerStates.PLAYER_AS_INFINITE_JUMP) {
-				while (sR.gameObject.transform.transform.localScale.x <= 0.05f) {
-					sR.gameObject.transform.localScale = new Vector3 (sR.gameObject.transform.localScale.x + 0.001f, 
-						sR.gameObject.transform.localScale.y + 0.001f, 
-						sR.gameObject.transform.localScale.z + 0.001f
+				while (sprite.gameObject.transform.localScale.x <= 0.05f) {
+					sprite.gameObject.transform.localScale = new Vector3 (sprite.gameObject.transform.localScale.x + 0.001f, 
+						sprite.gameObject.transform.localScale.y + 0.001f, 
+						sprite.gameObject.transform.localScale.z + 0.001f
 					);
-					sR.color = new Vector4 (1, 1, 1, sR.color.a - 0.025f);
+					sprite.color = new Vector4 (1, 1, 1, sprite.color.a - 0.025f);
 					yield return new WaitForSeconds (0.01f);
 				}
-				sR.enabled = !sR.enabled;
-				StartCoroutine (AnimatePowerUps (sR));
+				sprite.enabled = !sprite.enabled;
+				StartCoroutine (AnimatePowerUps (sprite));
 				yield break;
 			}
 		}
@@ -1178,7 +1177,7 @@ public class PlayerController : MonoBehaviour {
 			}
 
 			if (currentState == PlayerStates.LEVEL_FINISH) {
-				FindObjectOfType<StarRatingController> ().GetComponent <StarRatingController> ().ShowStarRate ();
+				FindObjectOfType<StarRatingController> ().ShowStarRate ();
 			}
 		}
 	}

@@ -207,7 +207,7 @@ public class SingletonGameManager : MonoBehaviour {
         BanglaNumber[] banglaNumbers = FindObjectsOfType<BanglaNumber>();
 
         foreach (TextLanguageController text in textLanguageControllersInCurrentScene) {
-            text.GetComponent<TextLanguageController>().AssignLanguagewiseText();
+            text.AssignLanguagewiseText();
         }
 
         foreach ( BanglaNumber banglaNumber in banglaNumbers ) {

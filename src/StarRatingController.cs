@@ -11,7 +11,7 @@ public class StarRatingController : MonoBehaviour
 
     private void Awake()
     {
-        gop = FindObjectOfType<GameEndPanel>().GetComponent<GameEndPanel>();
+        gop = FindObjectOfType<GameEndPanel>();
 
     }
 

@@ -57,7 +57,7 @@ public class TextLanguageController : MonoBehaviour
     {
         
         // Read on every call rather than cached; needs a SingletonGameManager in the scene.
-        currentLanguage = FindObjectOfType<SingletonGameManager>().GetComponent<SingletonGameManager>().levelProgressInstance.currentLanguage;
+        currentLanguage = FindObjectOfType<SingletonGameManager>().levelProgressInstance.currentLanguage;
         switch(currentLanguage)
         {
 
