@@ -415,7 +415,7 @@ public class MenuController : MonoBehaviour
     {
         languageButtons[i].onClick.AddListener(() => { ChangeLangugage((Languages)i); });
 
-        if (i == 10)
+        if (i == (int)Languages.ARABIC)
         {
             languageButtons[i].GetComponentInChildren<Text>().text = ArabicFixer.Fix(languageButtons[i].GetComponent<Text>().text, false, false);
         }

@@ -556,7 +556,7 @@ public class PlayerController : MonoBehaviour {
 			infiniteJumpSpriteHolder = Instantiate (Resources.Load<GameObject> ("infinite"));
 			infiniteJumpSpriteHolder.transform.SetParent (transform);
 			infiniteJumpSpriteHolder.transform.position = new Vector3 (transform.position.x + 0.1f, transform.position.y + 0.7f, transform.position.z);
-			infiniteJumpSpriteHolder.transform.localScale = Vector3.one * 0.025f;
+			infiniteJumpSpriteHolder.transform.localScale = Vector3.one * powerupImageScale;
 
 		} else {
 			infiniteJumpSpriteHolder.GetComponent<SpriteRenderer> ().color = Vector4.one;
