@@ -251,8 +251,8 @@ public class MenuController : MonoBehaviour
             if (mainCamera.transform.position.x != worldObjectsInMenu[5].transform.position.x)
             {
                 nextWorldDelta = 1;
-                float a = Input.mousePosition.x;
-                if (Input.mousePosition.x - a < 0.2f)
+                float currentMouseX = Input.mousePosition.x;
+                if (Input.mousePosition.x - currentMouseX < 0.2f)
                 {
                     CameraTranslation(cameraSpeed);
                 }
@@ -264,8 +264,8 @@ public class MenuController : MonoBehaviour
             if (mainCamera.transform.position.x != worldObjectsInMenu[0].transform.position.x)
             {
                 nextWorldDelta = -1;
-                float a = Input.mousePosition.x;
-                if (Input.mousePosition.x - a > -0.2f)
+                float currentMouseX = Input.mousePosition.x;
+                if (Input.mousePosition.x - currentMouseX > -0.2f)
                 {
                     CameraTranslation(-cameraSpeed);
                 }
@@ -413,7 +413,7 @@ public class MenuController : MonoBehaviour
 
     private void ButtonDelegate(int i)
     {
-        languageButtons[i].onClick.AddListener(() => { ChangeLangugage((Languages)i); });
+        languageButtons[i].onClick.AddListener(() => { ChangeLanguage((Languages)i); });
 
         if (i == (int)Languages.ARABIC)
         {
@@ -421,7 +421,7 @@ public class MenuController : MonoBehaviour
         }
     }
 
-    void ChangeLangugage(Languages lang)
+    void ChangeLanguage(Languages lang)
     {
         sgm.ChangeLanguage(lang);
         ChangeLanguageButtonColors();

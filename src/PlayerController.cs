@@ -119,7 +119,7 @@ public class PlayerController : MonoBehaviour {
 
 	private void Update ()
 	{
-		PC_EditorInput ();
+		TouchInput ();
 		DefaultActions ();
 	}
 
@@ -301,7 +301,7 @@ public class PlayerController : MonoBehaviour {
 	/// <summary>
 	/// Handles touch input and triggers the player action for the current state.
 	/// </summary>
-	private void PC_EditorInput ()
+	private void TouchInput ()
 	{
 		if (Input.touches.Any (x => x.phase == TouchPhase.Began)) {
 			if (currentScene != 0) {

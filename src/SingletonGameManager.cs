@@ -135,9 +135,9 @@ public class SingletonGameManager : MonoBehaviour {
 
     private void ShowFPS() {
         deltaTime += ( Time.unscaledDeltaTime - deltaTime ) * 0.1f;
-        float fps = deltaTime * 1000.0f;
-        float fpss = 1.0f / deltaTime;
-        fpsText.text = string.Format( "{0:0.0} ms ({1:0.} fps)", fps, fpss );
+        float msec = deltaTime * 1000.0f;
+        float fps = 1.0f / deltaTime;
+        fpsText.text = string.Format( "{0:0.0} ms ({1:0.} fps)", msec, fps );
     }
 
 

@@ -7,11 +7,11 @@ public class StarRatingController : MonoBehaviour
 
     private int totalStars = 1;
 
-    private GameEndPanel gop;
+    private GameEndPanel gameEndPanel;
 
     private void Awake()
     {
-        gop = FindObjectOfType<GameEndPanel>();
+        gameEndPanel = FindObjectOfType<GameEndPanel>();
 
     }
 
@@ -53,7 +53,7 @@ public class StarRatingController : MonoBehaviour
     public void ShowStarRate()
     {
          //Show Number of stars
-        gop.ViewStarRating(totalStars);
+        gameEndPanel.ViewStarRating(totalStars);
     }
 
   
